@@ -1,6 +1,7 @@
 // The start: it does the engine's part, since Unity isn't here. It builds the scenes from code, takes the
 // player's actions from standard input, one a line, runs frames and prints what the screen shows.
 //   type <Login's InputField> <text>   click <button>   remember on|off   guest   facebook   wait <seconds>
+//   closebonus   level <n>   message <text>   key <KeyCode>
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +18,8 @@ public static class Example
     static readonly List<GameObject> shown = new List<GameObject>();
     static string built;
     public static Login login;
+    public static DailyBonus bonus;
+    public static FoodCore food;
     public static bool quit;
 
     static Example() => Application.quitting += () => quit = true;
@@ -59,6 +62,14 @@ public static class Example
             case "guest": login.GuestLoginButtonFunc(); break;
             case "facebook": login.LoginFunc(); break;
             case "wait": seconds = float.Parse(arg, CultureInfo.InvariantCulture); break;
+            case "closebonus": bonus.CloseObject(bonus.BonusUI); break;
+            case "level": FoodCore.nowlevel = int.Parse(arg); break;
+            case "message": FoodCore.showmessagestr = arg; break;
+            case "key": // held down for one frame
+                Input.SetKey(Enum.Parse<KeyCode>(arg), true);
+                Engine.Step(FrameSeconds);
+                Input.SetKey(Enum.Parse<KeyCode>(arg), false);
+                break;
         }
         var screen = new List<string>();
         for (float time = 0; time < seconds - FrameSeconds / 2 && !quit; time += FrameSeconds)
@@ -90,6 +101,10 @@ public static class Example
         if (built == "Login-C#")
         {
             BuildLogin();
+        }
+        else if (built == "LevelSelection-c#")
+        {
+            BuildLevelSelection();
         }
     }
 
@@ -123,5 +138,26 @@ public static class Example
         login.CreatePage.SetActive(false);
         login.MessageBack.SetActive(false);
         login.MessageBack.AddComponent<MessageObject>();
+    }
+
+    static void BuildLevelSelection()
+    {
+        var moneyText = Add<Text>("MoneyText");
+        var dreamCoinText = Add<Text>("DreamCoinText");
+        bonus = Add<DailyBonus>("DailyBonus");
+        bonus.MoneyText = moneyText;
+        bonus.DreamCoinText = dreamCoinText;
+        bonus.BonusUI = Make("BonusUI");
+        Add<Text>("BonusText", bonus.BonusUI);
+        bonus.BonusUI.SetActive(false);
+        food = Add<FoodCore>("FoodCore");
+        food.MoneyText = moneyText;
+        food.DreamCoinText = dreamCoinText;
+        food.checkobj = new[] { Make("MainMenu"), Make("ChooseLevel") };
+        food.showlevelcost = Add<Text>("showlevelcost");
+        food.messageobj = Make("messageobj");
+        food.messagetext = Add<Text>("messagetext", food.messageobj);
+        food.messageobj.SetActive(false);
+        food.messageobj.AddComponent<MessageObject>();
     }
 }

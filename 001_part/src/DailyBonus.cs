@@ -151,7 +151,7 @@ public class DailyBonus : MonoBehaviour {
         else
         {
             // 把餘額寫回去!
-            PlayerPrefs.SetInt("PlayerMoney", int.Parse(decodestr5));
+            PlayerPrefs.SetInt(Login.PlayerMoney(), int.Parse(decodestr5));
 
         }
 

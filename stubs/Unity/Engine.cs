@@ -113,7 +113,7 @@ namespace UnityEngine
         internal bool Due => frame < Engine.frame && Time.time >= wakeAt;
 
         // Runs to the next yield: a yielded IEnumerator runs to its end first, WaitForSeconds waits that long
-        // in scaled time, anything else (null, a WWW, whose text waits for its download) one frame.
+        // in scaled time, a WWW until its download is done (the frame waits for it), anything else one frame.
         // False once the routine has ended.
         internal bool MoveNext()
         {
@@ -125,6 +125,7 @@ namespace UnityEngine
                 else if (top.Current is IEnumerator nested) stack.Push(nested);
                 else
                 {
+                    (top.Current as WWW)?.download.Wait();
                     wakeAt = Time.time + (top.Current is WaitForSeconds wait ? wait.seconds : 0);
                     return true;
                 }

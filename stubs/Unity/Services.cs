@@ -116,7 +116,7 @@ namespace UnityEngine
     public class WWW
     {
         static readonly HttpClient client = new HttpClient();
-        readonly Task<string> download;
+        internal readonly Task<string> download;
 
         public WWW(string url)
         {
@@ -124,7 +124,7 @@ namespace UnityEngine
             download = Download(string.IsNullOrEmpty(baseUrl) ? url : baseUrl.TrimEnd('/') + new Uri(url).PathAndQuery);
         }
 
-        // The answer's body, or empty when the request failed; reading it waits for the download.
+        // The answer's body, or empty when the request failed.
         public string text => download.Result;
 
         static async Task<string> Download(string url)
