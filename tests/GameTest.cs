@@ -18,7 +18,21 @@ public abstract class GameTest
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         new Thread(() => GameServer.Run(port)) { IsBackground = true }.Start();
+        SpinWait.SpinUntil(() => Listening(port), 5000);
         Environment.SetEnvironmentVariable("UNITY_WWW_BASE_URL", "http://127.0.0.1:" + port);
+    }
+
+    static bool Listening(int port)
+    {
+        try
+        {
+            new TcpClient("127.0.0.1", port).Dispose();
+            return true;
+        }
+        catch (SocketException)
+        {
+            return false;
+        }
     }
 
     protected GameTest()
