@@ -111,9 +111,7 @@ public class DailyBonus : MonoBehaviour {
 
         string encodestr5 = StringCode.encodebase64str(sendstr5);
 
-        string checkhowmanystr2 = "https://www.game-server.example/avgphp/avgtool2.php?" + encodestr5;
-
-        WWW GetAccountMoney = new WWW(checkhowmanystr2);
+        WWW GetAccountMoney = new WWW("https://www.game-server.example/avgphp/avgtool2.php?" + encodestr5);
 
         yield return GetAccountMoney;
 
@@ -139,9 +137,7 @@ public class DailyBonus : MonoBehaviour {
 
                 string encodestr4 = StringCode.encodebase64str(sendstr4);
 
-                string checkhowmanystr3 = "https://www.game-server.example/avgphp/avgtool2.php?" + encodestr4;
-
-                WWW NewAccountMoney = new WWW(checkhowmanystr3);
+                WWW NewAccountMoney = new WWW("https://www.game-server.example/avgphp/avgtool2.php?" + encodestr4);
 
                 yield return NewAccountMoney;
 
@@ -167,9 +163,7 @@ public class DailyBonus : MonoBehaviour {
 
             string encodestr3 = StringCode.encodebase64str(sendstr3);
 
-            string checkhowmanystr32 = "https://www.game-server.example/avgphp/avgtool2.php?" + encodestr3;
-
-            WWW UploadMoney = new WWW(checkhowmanystr32);
+            WWW UploadMoney = new WWW("https://www.game-server.example/avgphp/avgtool2.php?" + encodestr3);
 
             yield return UploadMoney;
 

@@ -27,10 +27,10 @@ public class StringCode
         }
         initcharrndtables++;
         int i = 0;
-        for (i = 0; i < 80; i++)
+        for (i = 0; i < charrndtable.Length; i++)
         {
             charrndtable[i] = (char)0;
-            if (i < 40)
+            if (i < chartable.Length)
             {
                 chartable[i] = (char)0;
             }
@@ -197,7 +197,7 @@ public class StringCode
         int j = 0;
         for (i = beginpos; i < beginpos + checklen; i++)
         {
-            for (j = 0; j < 80; j++)
+            for (j = 0; j < charrndtable.Length; j++)
             {
                 if ((charrndtable[j] != 0))
                 {
@@ -328,10 +328,6 @@ public class StringCode
         {
             strbuffer = sendstr.Substring(posvalue, sendstr.Length - posvalue);
             sendstr = sendstr.Substring(0, posvalue);
-            string otherstr = strbuffer.Substring(4, strbuffer.Length - 4);
-            Byte[] bytes = Encoding.UTF8.GetBytes(otherstr);
-            Byte[] newBytes = Encoding.Convert(Encoding.GetEncoding("UTF-8"), Encoding.Default, bytes);
-            string newValue = Encoding.UTF8.GetString(newBytes, 0, newBytes.Length);
         }
         string checkstr = changecharpos(sendstr, 0, sendstr.Length);
         if ((checkstr != null))
@@ -391,9 +387,6 @@ public class StringCode
 
         int posvalue = sendstr.IndexOf("str=");
         lastsendcount = sendcount;
-        if ((lastsendcount > 0))
-        {
-        }
         if ((posvalue >= 0))
         {
             strbuffer = sendstr.Substring(posvalue, sendstr.Length - posvalue);
@@ -404,9 +397,7 @@ public class StringCode
             string newValue = Encoding.UTF8.GetString(newBytes, 0, newBytes.Length);
             strbuffer = "str=" + newValue;
         }
-        int tmpvalue = sendcount;
-        string sendcode = String.Empty + tmpvalue;
-        sendcode = String.Format("{0:000000000}", tmpvalue);
+        string sendcode = String.Format("{0:000000000}", sendcount);
         string buffercheck = String.Empty + sendstr[0] + sendcode.Substring(0, 5) + sendstr[1] + sendstr[2] + sendcode.Substring(5, 4) + sendstr.Substring(3, sendstr.Length - 3);
 
         int v1 = 0;
@@ -458,11 +449,11 @@ public class StringCode
         int i2 = 0;
         for (i = 0; i < chrtemp.Length; i = i + 2)
         {
-            int i3 = (int)chrtemp[i];
+            int i3 = chrtemp[i];
             i1 += i3;
             if ((i + 1) < chrtemp.Length)
             {
-                i3 = (int)chrtemp[i + 1];
+                i3 = chrtemp[i + 1];
                 i2 += i3;
             }
         }
