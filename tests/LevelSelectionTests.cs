@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 6 to 8: the level-selection scene as the example builds it, against the server's stand-in.
+// The level-selection scene as the example builds it, against the server's stand-in.
 public class LevelSelectionTests : GameTest
 {
     static readonly string Today = DateTime.Now.ToString("yyyy-MM-dd");

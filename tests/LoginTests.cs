@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 1 to 5: the login scene as the example builds it, against the server's stand-in.
+// The login scene as the example builds it, against the server's stand-in.
 public class LoginTests : GameTest
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 9: the server protocol's codec.
+// The server protocol's codec.
 public class StringCodeTests
 {
     public StringCodeTests() => StringCode.initcharrndtable();
