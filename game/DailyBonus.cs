@@ -91,12 +91,14 @@ public class DailyBonus : MonoBehaviour {
             {
                 Debug.Log("回傳資料有問題");
             }
-
-            BonusValue = int.Parse(decodestr2);
+            else
+            {
+                BonusValue = int.Parse(decodestr2);
+            }
 
             Debug.Log("BonusValue = " + BonusValue);
 
-            if (BonusUI != null)
+            if (decodestr2 != "nodata" && BonusUI != null)
             {
                 BonusUI.SetActive(true);
 

@@ -206,6 +206,11 @@ public class Login : MonoBehaviour{
         Debug.Log("ResultDictionary = " + getdata.ResultDictionary);
         //---
         var dict = Json.Deserialize(getdata.RawResult) as IDictionary;
+        if (dict == null || dict["email"] == null)
+        {
+            Debug.Log("Failed to get the Facebook email");
+            return;
+        }
 
         string email = dict["email"].ToString();
         Debug.Log("email = " + email);
@@ -223,6 +228,7 @@ public class Login : MonoBehaviour{
         Debug.Log("decodestr: " + testdecodestr);
 
         WWW www = new WWW("https://www.gameserver.example/avgphp/avgtool2.php?" + encodestr);
+        PlayerPrefs.SetString("LoginAccount", email);
         Debug.Log("換到 LevelSelection-c#");
         SceneManager.LoadScene("LevelSelection-c#");
     }
@@ -494,6 +500,7 @@ public class Login : MonoBehaviour{
         if (decodestr == "nodata")
         {
             Debug.Log("回傳資料有問題");
+            isguest = 0;
             yield break;
         }
         if (decodestr == "沒有資料")
@@ -534,6 +541,7 @@ public class Login : MonoBehaviour{
             Debug.Log("顯示帳號已存在");
             //網頁有資料
             ShowMessage("帳號已存在");
+            isguest = 0;
             yield break;
 
         }

@@ -39,6 +39,7 @@ public abstract class GameTest
     {
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
+        GameServer.FailingCommand = null;
         Example.Begin();
     }
 

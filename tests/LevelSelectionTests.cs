@@ -55,6 +55,18 @@ public class LevelSelectionTests : GameTest
     }
 
     [Fact]
+    public void FailedBonusClaimStillShowsTheBalance()
+    {
+        Keep("oli", "jomoney", "400");
+        GameServer.FailingCommand = "dologinbonus";
+
+        var screen = OpenLevelSelection("oli");
+
+        Assert.DoesNotContain("BonusUI", screen);
+        Assert.Contains("MoneyText: 400", screen);
+    }
+
+    [Fact]
     public void AccountWithNoBalanceStartsWith1000()
     {
         Keep("ivy", "loginbonus", Today);

@@ -121,14 +121,17 @@ public class LoginTests : GameTest
 
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("LevelSelection-c#", SceneManager.GetActiveScene().name);
+        Assert.Equal("ming@example.com", PlayerPrefs.GetString("LoginAccount"));
         SpinWait.SpinUntil(() => Kept("ming@example.com", "name") != null, 5000); // the game doesn't wait for it
         Assert.Equal("王小明", Kept("ming@example.com", "name"));
     }
 
-    [Fact]
-    public void CancelledFacebookSignInStaysOnLogin()
+    [Theory]
+    [InlineData(null)]
+    [InlineData("1002,陳小華")] // the e-mail declined
+    public void CancelledFacebookSignInStaysOnLogin(string profile)
     {
-        Environment.SetEnvironmentVariable("FB_PROFILE", null);
+        Environment.SetEnvironmentVariable("FB_PROFILE", profile);
 
         Act("facebook");
 

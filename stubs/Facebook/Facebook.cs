@@ -1,6 +1,7 @@
 // Stand-in for Facebook's Unity SDK (Facebook.Unity, Facebook.MiniJSON): the sign-in service isn't rebuilt
 // here, only what the game calls. The signed-in person's profile comes from the setting FB_PROFILE, as
-// "id,name,email"; unset, each sign-in is cancelled. The sign-in dialog hides the game until the next frame.
+// "id,name,email", or "id,name" when the e-mail is declined; unset, each sign-in is cancelled. The sign-in
+// dialog hides the game until the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,8 +84,7 @@ namespace Facebook.Unity
             {
                 gameObject.SetActive(false);
                 string[] person = Environment.GetEnvironmentVariable("FB_PROFILE")?.Split(',');
-                profile = person == null ? new Dictionary<string, string>()
-                    : new Dictionary<string, string> { ["id"] = person[0], ["name"] = person[1], ["email"] = person[2] };
+                profile = new[] { "id", "name", "email" }.Zip(person ?? new string[0]).ToDictionary(field => field.First, field => field.Second);
                 AccessToken.CurrentAccessToken = person == null ? null : new AccessToken { UserId = person[0], Permissions = permissions };
                 hideUnity(true);
                 callback(new Result(person == null ? new Dictionary<string, string> { ["cancelled"] = "true" } : profile));

@@ -12,6 +12,9 @@ public static class GameServer
     // The daily login bonus.
     public const int LoginBonus = 100;
 
+    // A command answered with the error marker, as when the server fails; only a test sets it.
+    public static string FailingCommand;
+
     // The kept values, by game, account and name.
     public static readonly ConcurrentDictionary<(string game, string account, string name), string> Store =
         new ConcurrentDictionary<(string, string, string), string>();
@@ -42,6 +45,10 @@ public static class GameServer
             return string.Empty; // the game reads it as "nodata"
         }
         string[] part = decoded.Split('&');
+        if (part[0] == FailingCommand)
+        {
+            return string.Empty;
+        }
         var key = (part[1], part[2], part[3]);
         string value = string.Join("&", part[4..^1]);
         string today = DateTime.Now.ToString("yyyy-MM-dd");
